@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Coord.CommonType;
+using ContourLibrary.Data;
+using Newtonsoft.Json;
+
+namespace ContourLibrary.ContourDeriving
+{
+    /// <summary>
+    /// Loads country outlines from a TopoJSON world file, with ids found through a tab-separated
+    /// name list.
+    /// </summary>
+    public class WorldGlobeContourDerive: ZigzagifiedContourDerive
+    {
+        private const char Delimiter = '\t';
+
+        /// <summary>
+        /// Every arc index becomes its own polygon, taken point by point from topology.arcs. An
+        /// unknown id gives an empty list, not null.
+        /// </summary>
+        public IEnumerable<IEnumerable<DoubleVertice>> GetContour(Topology topology, int id)
+        {
+            var polygons = new List<List<DoubleVertice>>();
+
+            var countryContour = topology.objects.countries.geometries.FirstOrDefault(contour => contour.id == id);
+            
+            if (countryContour != null)
+            {   
+                var arcs = countryContour.arcs;
+                foreach (var arc in arcs)
+                {
+                    foreach (var value in arc)
+                    {
+                        var polygon = new List<DoubleVertice>();
+                        var topologyArcs = topology.arcs;
+                        // Points are used as stored; a quantized or delta-encoded file would need
+                        // decoding before this.
+                        foreach (var arcValue in topologyArcs[Convert.ToInt32(value)])
+                        {
+                            polygon.Add(new DoubleVertice
+                                            {
+                                                X = arcValue[0],
+                                                Y = arcValue[1]
+                                            });
+                        }                        
+                        polygons.Add(polygon);
+                    }
+                }
+            }
+            return polygons;
+        }
+
+        /// <summary>
+        /// Returns the id on the first row whose name matches exactly, case included. When no row
+        /// matches, the result is 0.
+        /// </summary>
+        private int GetCountryIdByName(string countryName, string filePath)
+        {
+            using (var sr = File.OpenText(filePath))
+            {
+                while (!sr.EndOfStream)
+                {
+                    var values = sr.ReadLine();                    
+                    var idName = GetIdNameValues(values);
+                    // A row with no tab leaves idName[1] null, so it never matches.
+                    if (countryName == idName[1])
+                    {
+                        return Convert.ToInt32(idName[0]);
+                    }
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Splits a row into id and name on tab; a pair of quotes inside a quoted field gives one
+        /// quote character.
+        /// </summary>
+        private static string[] GetIdNameValues(string row)
+        {
+            var values = new string[2];
+            var pos = 0;
+            var sb = new StringBuilder();
+            var len = row.Length;
+            var inQuotes = false;
+            var readQuoted = false;
+            for (var i = 0; i < len; ++i)
+            {
+                var c = row[i];
+                if (c == '"' && !readQuoted && inQuotes)
+                    readQuoted = true;
+                else if (c == '"' && inQuotes != false && readQuoted)
+                {
+                    sb.Append(c);
+                    readQuoted = false;
+                }
+                else if (c == '"' && inQuotes == false)
+                    inQuotes = true;
+                else
+                {
+                    if (c == '"' && inQuotes != false)
+                        inQuotes = false;
+                    else if (c == Delimiter)
+                    {
+                        // A row with more than one tab runs past the two-slot array and throws.
+                        values[pos++] = sb.ToString();
+                        sb.Clear();
+                    }
+                    else
+                        sb.Append(c);
+                    if (readQuoted) readQuoted = false;
+                }
+            }
+            values[pos] = sb.ToString();
+            return values;
+        }
+
+        /// <summary>
+        /// The filePath argument is not used; both file paths are fixed.
+        /// </summary>
+        protected override IEnumerable<IEnumerable<DoubleVertice>> GetCountryContourVertices(string countryName, string filePath)
+        {
+            Topology topology;
+            using(var sr = File.OpenText(@"d:\SVG\globe\world-110m.json"))
+            {
+                var serializer = new JsonSerializer();
+                
+                topology = (Topology)serializer.Deserialize(sr, typeof (Topology));
+            }
+
+            return GetContour(topology, GetCountryIdByName(countryName, @"d:\SVG\globe\world-110m-country-names.tsv"));
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Xml;
+using System.Xml.Linq;
+
+namespace ContourLibrary.Extension
+{
+    /// <summary>
+    /// Streams elements with the given name, starting at the reader's position.
+    /// </summary>
+    public static class XElementReader
+    {
+        public static IEnumerable<XElement> ReadElements(this XmlReader reader, string elementName)
+        {
+            XElement element = null;
+
+            // A reader that has not started or sits on an end tag yields null, so callers must
+            // skip nulls.
+            if (reader.NodeType == XmlNodeType.None || reader.NodeType == XmlNodeType.EndElement)
+            {
+                yield return null;
+            }
+
+            if(reader.Name == elementName)
+            {
+                // XNode.ReadFrom moves the reader past the element, so the loop goes on from its
+                // next sibling.
+                yield return (XElement)XNode.ReadFrom(reader);
+            }
+
+            while (reader.ReadToNextSibling(elementName))
+            {
+                if (reader.NodeType == XmlNodeType.Element)
+                {
+                    element = XNode.ReadFrom(reader) as XElement;                        
+                }
+                else
+                {
+                    yield return null;
+                }
+
+                if (reader.NodeType == XmlNodeType.None || reader.NodeType == XmlNodeType.EndElement)
+                {
+                    yield return null;
+                }
+
+                // Once set, element keeps its value, so a later pass can yield the same element
+                // again.
+                if (null != element) yield return element;
+            }
+        }
+    }
+}
