@@ -119,19 +119,20 @@ namespace ContourLibrary.ContourDeriving
         }
 
         /// <summary>
-        /// The filePath argument is not used; both file paths are fixed.
+        /// Reads the world file from filePath, and the list of names from
+        /// world-110m-country-names.tsv in the same folder.
         /// </summary>
         protected override IEnumerable<IEnumerable<DoubleVertice>> GetCountryContourVertices(string countryName, string filePath)
         {
             Topology topology;
-            using(var sr = File.OpenText(@"d:\SVG\globe\world-110m.json"))
+            using(var sr = File.OpenText(filePath))
             {
                 var serializer = new JsonSerializer();
                 
                 topology = (Topology)serializer.Deserialize(sr, typeof (Topology));
             }
 
-            return GetContour(topology, GetCountryIdByName(countryName, @"d:\SVG\globe\world-110m-country-names.tsv"));
+            return GetContour(topology, GetCountryIdByName(countryName, Path.Combine(Path.GetDirectoryName(filePath), "world-110m-country-names.tsv")));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using ContourLibrary.ContourDeriving;
 using ContourLibrary.Interfaces;
+using Coord.CommonType;
 using EmbroideryFile;
 
 namespace ContourLibrary.CoordsStreaming

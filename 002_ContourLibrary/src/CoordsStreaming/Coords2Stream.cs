@@ -4,6 +4,7 @@ using System.IO;
 using ContourLibrary.ContourDeriving;
 using ContourLibrary.Data;
 using ContourLibrary.Interfaces;
+using Coord.CommonType;
 using EmbroideryFile;
 
 namespace ContourLibrary.CoordsStreaming

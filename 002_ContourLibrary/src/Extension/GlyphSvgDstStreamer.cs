@@ -5,6 +5,7 @@ using System.Windows.Media;
 using ContourLibrary.Data;
 using ContourLibrary.Glyph;
 using ContourLibrary.SvgStream;
+using Coord.CommonType;
 using EmbroideryFile;
 using Color = System.Drawing.Color;
 

@@ -22,12 +22,14 @@ namespace ContourLibrary.Extension
 
             if(reader.Name == elementName)
             {
-                // XNode.ReadFrom moves the reader past the element, so the loop goes on from its
-                // next sibling.
+                // XNode.ReadFrom leaves the reader on the node right after the element, which may
+                // already be the next sibling.
                 yield return (XElement)XNode.ReadFrom(reader);
             }
 
-            while (reader.ReadToNextSibling(elementName))
+            // A sibling that the reader already sits on is read as it is; only otherwise does the
+            // reader move on to the next one.
+            while (reader.IsStartElement(elementName) || reader.ReadToNextSibling(elementName))
             {
                 if (reader.NodeType == XmlNodeType.Element)
                 {

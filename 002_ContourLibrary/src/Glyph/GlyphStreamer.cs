@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using ContourLibrary.Data;
 using ContourLibrary.SvgStream;
+using Coord.CommonType;
 using EmbroideryFile;
 using Newtonsoft.Json;
 

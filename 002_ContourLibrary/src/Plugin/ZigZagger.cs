@@ -179,13 +179,13 @@ namespace ContourLibrary.Plugin {
                 dy = Math.Abs(ny * distance);
 
                 LineDirection lineDirection;
-                if (x1 > x0 && y1 > y0) lineDirection = LineDirection.rightUP;
-                else if (x1 < x0 && y1 < y0) lineDirection = LineDirection.leftDown;
-                else if (x1 > x0 && y1 < y0) lineDirection = LineDirection.rightDown;
-                else lineDirection = LineDirection.leftUp;
+                if (x1 > x0 && y1 > y0) lineDirection = LineDirection.UpRight;
+                else if (x1 < x0 && y1 < y0) lineDirection = LineDirection.DownLeft;
+                else if (x1 > x0 && y1 < y0) lineDirection = LineDirection.DownRight;
+                else lineDirection = LineDirection.UpLeft;
 
                 switch (lineDirection) {
-                    case LineDirection.rightUP:
+                    case LineDirection.UpRight:
                         if (opposite) {
                             dy = -dy;
                         }
@@ -193,13 +193,13 @@ namespace ContourLibrary.Plugin {
                             dx = -dx;
                         }
                         break;
-                    case LineDirection.rightDown:
+                    case LineDirection.DownRight:
                         if (opposite) {
                             dy = dy * (-1);
                             dx = dx * (-1);
                         }
                         break;
-                    case LineDirection.leftDown:
+                    case LineDirection.DownLeft:
                         if (opposite) {
                             dx = -dx;
                         }
@@ -207,7 +207,7 @@ namespace ContourLibrary.Plugin {
                             dy = -dy;
                         }
                         break;
-                    case LineDirection.leftUp:
+                    case LineDirection.UpLeft:
                         if (!opposite) {
                             dy = -dy;
                             dx = -dx;
