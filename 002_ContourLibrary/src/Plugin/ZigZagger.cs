@@ -48,20 +48,22 @@ namespace ContourLibrary.Plugin {
                     // The turn has to be added before this edge's points so the stitch order
                     // follows the outline.
                     AddTurn(prevZigzagifiedLastPts, startPts, zigzagified, zigzagWidth, t);
-                    prevZigzagifiedLastPts = s1;
 
                     if (endVs.Count== 1)
                     {
+                        // A degenerate edge has no points of its own: the turn runs from the
+                        // previous edge's last points into the vertex, where the next turn starts.
                         zigzagified.AddRange(GetZigzagifiedTurn(new List<DoubleVertice>
                         {
+                            prevZigzagifiedLastPts[0],
                             prevZigzagifiedLastPts[1],
-                            endVs[0],
-                            startPts[0]
+                            endVs[0]
                         }, zigzagWidth, t));
+                        s1 = endVs;
                     }
                     else
                         zigzagified.AddRange(endVs);
-                    
+                    prevZigzagifiedLastPts = s1;
                     
                     prevEnd = vertex;
                 }
@@ -521,8 +523,8 @@ namespace ContourLibrary.Plugin {
                 // zigzagified start
                 for(i = 0; i < 2 && ssdy != 0; i++) 
                 {
-                    signedDx = signedDy * ratio;
                     signedDy += ssdy;
+                    signedDx = signedDy * ratio;
                     _y = startY + signedDy;
                     _x = startX + signedDx;
                     zigzagifiedLast.Add(new DoubleVertice {X = _x, Y = _y});
@@ -531,8 +533,8 @@ namespace ContourLibrary.Plugin {
                     _y = startY + signedDy;
                     _x = startX + signedDx;
                     ZigzagifiedMid.Add(new DoubleVertice {X = _x, Y = _y});
-                    signedDx = signedDy * ratio;
                     signedDy += ssdy;
+                    signedDx = signedDy * ratio;
                 }
 
                 // zigzagified end
@@ -540,8 +542,8 @@ namespace ContourLibrary.Plugin {
                     _y = startY + signedDy;
                     _x = startX + signedDx;
                     zigzagifiedEnd.Add(new DoubleVertice {X = _x, Y = _y});
-                    signedDx = signedDy * ratio;
                     signedDy += ssdy;
+                    signedDx = signedDy * ratio;
                 }
             }
 
@@ -588,16 +590,17 @@ namespace ContourLibrary.Plugin {
         }
 
         /// <summary>
-        /// Keeps the first vertex and every middle vertex that lies at least minLength from the
-        /// original vertex before it. The final vertex is never copied. Lists of 3 or fewer come
-        /// back unchanged, and the list must not be empty.
+        /// Keeps the first vertex and every later vertex that lies at least minLength from the
+        /// original vertex before it. The final vertex must also lie that far from the first, so
+        /// a closing vertex that repeats the first is not copied. Lists of 3 or fewer come back
+        /// unchanged, and the list must not be empty.
         /// </summary>
         private IEnumerable<DoubleVertice> RemoveSmallIntercepts(List<DoubleVertice> vertices, double minLength)
         {
             DoubleVertice v0 = vertices[0];
             List<DoubleVertice> smallIntercepted = new List<DoubleVertice> { v0 };
             if (vertices.Count <= 3) return vertices;
-            for (int i = 1; i < vertices.Count - 1; i++)
+            for (int i = 1; i < vertices.Count; i++)
             {
                 v0 = vertices[i - 1];
                 DoubleVertice v1 = vertices[i];
@@ -606,7 +609,7 @@ namespace ContourLibrary.Plugin {
                 double dX = thisX - lastX;
                 double dY = thisY - lastY;
                 double minDistance = Math.Sqrt(dY * dY + dX * dX);
-                if(minDistance >= minLength)
+                if(minDistance >= minLength && (i < vertices.Count - 1 || GetDistance(v1, vertices[0]) >= minLength))
                 {
                     smallIntercepted.Add(v1);
                 }
