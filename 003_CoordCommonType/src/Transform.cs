@@ -8,6 +8,6 @@ namespace Coord.CommonType
     public class Transform
     {
         public List<double> scale { get; set; }
-        public List<int> translate { get; set; }
+        public List<double> translate { get; set; }
     }
 }

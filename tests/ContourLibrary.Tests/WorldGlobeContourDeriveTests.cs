@@ -1,5 +1,7 @@
 using System.Linq;
 using ContourLibrary.ContourDeriving;
+using Coord.CommonType;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace ContourLibrary.Tests
@@ -27,6 +29,23 @@ namespace ContourLibrary.Tests
             Assert.InRange(paths[0].Max(point => point.X), 333.3 - 12.5, 333.4 + 12.5);
             Assert.InRange(paths[1].Min(point => point.X), 666.6 - 12.5, 666.7 + 12.5);
             Assert.InRange(paths[1].Max(point => point.X), 987.5, 1012.5);
+        }
+
+        [Fact]
+        public void GetContour_DecodesAQuantizedFileAndReadsReversedArcsOfAMultiPolygon()
+        {
+            var topology = JsonConvert.DeserializeObject<Topology>(
+                "{\"type\":\"Topology\",\"transform\":{\"scale\":[0.5,0.25],\"translate\":[-180.5,-85.25]}," +
+                "\"objects\":{\"countries\":{\"type\":\"GeometryCollection\",\"geometries\":[" +
+                "{\"type\":\"MultiPolygon\",\"id\":4,\"arcs\":[[[-1]],[[1]]]}]}}," +
+                "\"arcs\":[[[0,0],[200,0],[0,100]],[[10,10],[2,0]]]}");
+
+            var polygons = new WorldGlobeContourDerive().GetContour(topology, 4).Select(polygon => polygon.ToList()).ToList();
+
+            // Arc 0 walked backwards, then arc 1; each point is the sum of the deltas so far.
+            Assert.Equal(2, polygons.Count);
+            Assert.Equal(TestShapes.Ring(-80.5, -60.25, -80.5, -85.25, -180.5, -85.25), polygons[0]);
+            Assert.Equal(TestShapes.Ring(-175.5, -82.75, -174.5, -82.75), polygons[1]);
         }
 
         [Fact]

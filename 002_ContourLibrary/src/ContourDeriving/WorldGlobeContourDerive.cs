@@ -6,6 +6,7 @@ using System.Text;
 using Coord.CommonType;
 using ContourLibrary.Data;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace ContourLibrary.ContourDeriving
 {
@@ -32,20 +33,28 @@ namespace ContourLibrary.ContourDeriving
                 var arcs = countryContour.arcs;
                 foreach (var arc in arcs)
                 {
-                    foreach (var value in arc)
+                    // A MultiPolygon gives a list of arc indices for each ring, in place of an index.
+                    foreach (var value in arc.SelectMany(entry => entry as JArray ?? new JArray(entry)))
                     {
                         var polygon = new List<DoubleVertice>();
                         var topologyArcs = topology.arcs;
-                        // Points are used as stored; a quantized or delta-encoded file would need
-                        // decoding before this.
-                        foreach (var arcValue in topologyArcs[Convert.ToInt32(value)])
+                        var index = Convert.ToInt32(value);
+                        // A negative index ~i stands for arc i walked backwards. A quantized file, one
+                        // with a transform, stores each point as its change from the point before, in
+                        // steps of transform.scale away from transform.translate.
+                        var transform = topology.transform;
+                        double x = 0, y = 0;
+                        foreach (var arcValue in topologyArcs[index < 0 ? ~index : index])
                         {
+                            x = transform == null ? arcValue[0] : x + arcValue[0];
+                            y = transform == null ? arcValue[1] : y + arcValue[1];
                             polygon.Add(new DoubleVertice
                                             {
-                                                X = arcValue[0],
-                                                Y = arcValue[1]
+                                                X = transform == null ? x : x * transform.scale[0] + transform.translate[0],
+                                                Y = transform == null ? y : y * transform.scale[1] + transform.translate[1]
                                             });
                         }                        
+                        if (index < 0) polygon.Reverse();
                         polygons.Add(polygon);
                     }
                 }
