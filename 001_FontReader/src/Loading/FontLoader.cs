@@ -81,9 +81,8 @@ namespace FontReader.Loading
         }
 
         /// <summary>
-        /// Returns the first typeface whose first face name matches exactly. Otherwise it falls
-        /// back to the first typeface of the first family, because the fallback returns before any
-        /// later family is checked.
+        /// Returns the first typeface, in any family, whose first face name matches exactly.
+        /// Otherwise it falls back to the first typeface of the first family.
         /// </summary>
         internal void GetGlyphTypeface(string location, string typeFace, out GlyphTypeface glyphTypeface)
         {
@@ -108,23 +107,22 @@ namespace FontReader.Loading
                     }
 
                 }
+            }
 
-                if (glyphTypeface == null)
-                {
-                    typeFaceCuttet = typeFaceCollection.First();
-                    glyphTypeface = typeFaceCuttet.TryGetGlyphTypeface(out GlyphTypeface glyphTypeFace) ? glyphTypeFace : null;
-                    return;
-                }
+            if (_families.Any())
+            {
+                typeFaceCuttet = _families.First().GetTypefaces().First();
+                glyphTypeface = typeFaceCuttet.TryGetGlyphTypeface(out GlyphTypeface glyphTypeFace) ? glyphTypeFace : null;
             }
         }
 
         /// <summary>
         /// Keys are Unicode code points and values are glyph indices. Several code points may map
-        /// to the same glyph.
+        /// to the same glyph. A missing typeface gives null.
         /// </summary>
         internal IDictionary<int, ushort> GetCharactersMap(GlyphTypeface glyph)
         {
-            return glyph.CharacterToGlyphMap;
+            return glyph?.CharacterToGlyphMap;
         }
     }
 }

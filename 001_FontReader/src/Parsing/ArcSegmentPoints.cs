@@ -55,8 +55,13 @@ namespace FontReader.Parsing
 
             direction.Normalize();
 
-            // NaN when the chord is longer than the diameter, meaning the radii are too small to
-            // reach both ends.
+            // Radii too small to reach both ends are scaled up together until the chord is a
+            // diameter, so the centre lies on the chord.
+            if (halfDistance > radiusY)
+            {
+                radiusX *= halfDistance / radiusY;
+                radiusY = halfDistance;
+            }
             double determinant = Math.Sqrt(radiusY * radiusY - halfDistance * halfDistance);
 
             Point center = midPoint + determinant * direction;
@@ -92,9 +97,9 @@ namespace FontReader.Parsing
             matrix.Invert();
 
             // The step count grows with the ellipse size and the swept fraction. Example: radii 10
-            // and 10, a half turn and tolerance 1 give 4*20*0.5 = 40 steps and 41 points. A result
-            // of 0 divides 0 by 0 and yields NaN points.
-            int nDiv = (int)((4 * (radiusX + radiusY) * Math.Abs(angle2 - angle1) / (2 * Math.PI) / tolerance));
+            // and 10, a half turn and tolerance 1 give 4*20*0.5 = 40 steps and 41 points. A short
+            // arc takes at least one step, from its start to its end.
+            int nDiv = Math.Max(1, (int)((4 * (radiusX + radiusY) * Math.Abs(angle2 - angle1) / (2 * Math.PI) / tolerance)));
 
             for (int i = 0; i <= nDiv; i++)
             {
