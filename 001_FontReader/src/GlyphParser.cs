@@ -36,7 +36,6 @@ namespace FontReader
         {
             List<PointCollection> points = new List<PointCollection>();
                        
-            PointCollection pntcol = new PointCollection();
             PointCollection pointCollection;
             foreach (PathFigure pathFigure in glyphGeom.Figures)
             {
@@ -80,17 +79,17 @@ namespace FontReader
         {
             if (pathSegment.GetType().Name != "PolyBezierSegment")
                 return null;
-            var polyBezierSegmentPointCollection = (PolyBezierSegment)pathSegment;
+            var polyBezierSegment = (PolyBezierSegment)pathSegment;
 
-            return polyBezierSegmentPointCollection.Points;
+            return polyBezierSegment.Points;
         }
 
         private PointCollection GetPolyLinePointColectionList(Point startPoint, PathSegment pathSegment)
         {
             if (pathSegment.GetType().Name != "PolyLineSegment")
                 return null;
-            var polyLineSegmentPointCollection = (PolyLineSegment)pathSegment;
-            return polyLineSegmentPointCollection.Points;
+            var polyLineSegment = (PolyLineSegment)pathSegment;
+            return polyLineSegment.Points;
         }
 
         /// <summary>
@@ -101,8 +100,8 @@ namespace FontReader
         {
             if (pathSegment.GetType().Name != "QuadraticBezierSegment")
                 return null;
-            var polyLineSegmentPointCollection = (QuadraticBezierSegment)pathSegment;
-            return new PointCollection() { startPoint, polyLineSegmentPointCollection.Point1, polyLineSegmentPointCollection.Point2 };
+            var quadraticBezierSegment = (QuadraticBezierSegment)pathSegment;
+            return new PointCollection() { startPoint, quadraticBezierSegment.Point1, quadraticBezierSegment.Point2 };
         }
 
 
@@ -111,15 +110,15 @@ namespace FontReader
             if (pathSegment.GetType().Name != "PolyQuadraticBezierSegment")
                 return null;
 
-            var polyQuadraticBezierPointCollection = (PolyQuadraticBezierSegment)pathSegment;
-            return polyQuadraticBezierPointCollection.Points;
+            var polyQuadraticBezierSegment = (PolyQuadraticBezierSegment)pathSegment;
+            return polyQuadraticBezierSegment.Points;
         }
 
         /// <summary>
         /// Builds the point list for one figure, beginning with its start point. Figures containing
         /// curves are flattened at the default tolerance first, so that only line segments remain.
         /// </summary>
-        internal IList<Point> GetPathFigureLength(PathFigure pathFigure)
+        internal IList<Point> GetPathFigurePoints(PathFigure pathFigure)
         {
             if (pathFigure == null)
             {
@@ -131,7 +130,7 @@ namespace FontReader
             PathFigure thisPathFigure = pathFigure.Segments.All(pathSegment => pathSegment is PolyLineSegment || pathSegment is LineSegment) ? pathFigure : pathFigure.GetFlattenedPathFigure();
 
             Point curPoint = thisPathFigure.StartPoint;
-            Point lastSeg = curPoint;
+            Point lastPoint = curPoint;
             result.Add(curPoint);
 
             foreach (var segment in thisPathFigure.Segments)
@@ -139,8 +138,8 @@ namespace FontReader
                 if (segment is LineSegment)
                 {
                     LineSegment line = (LineSegment)segment;
-                    lastSeg = line.Point;
-                    result.Add(lastSeg);
+                    lastPoint = line.Point;
+                    result.Add(lastPoint);
                 }
                 else if (segment is PolyLineSegment)
                 {
@@ -155,14 +154,14 @@ namespace FontReader
                     // The guard stops an empty polyline from indexing at -1 when the last point is
                     // recorded.
                     if (i > 0)
-                        lastSeg = polyLine[i - 1];
+                        lastPoint = polyLine[i - 1];
                 }
                 else if (segment is ArcSegment)
                 {
                     ArcSegment arc = (ArcSegment)segment;
 
                     // Arc points are appended starting from the last recorded line end.
-                    ArcSegmentPoints.FlattenArcSegment(result, lastSeg, arc);
+                    ArcSegmentPoints.FlattenArcSegment(result, lastPoint, arc);
                 }
                 else if (segment is BezierSegment)
                 {

@@ -38,7 +38,7 @@ namespace FontReader.Loading
         internal string GetFontName()
         {
             var fontFamily = _families.First();
-            return (fontFamily).FamilyNames.First().Value;
+            return fontFamily.FamilyNames.First().Value;
         }
 
         /// <summary>
@@ -48,9 +48,9 @@ namespace FontReader.Loading
         internal IEnumerable<string> GetTypefaceNames()
         {
             List<string> faceNames = new List<string>();
-            foreach (var fontFamilies in _families)
+            foreach (var fontFamily in _families)
             {
-                var typeface = fontFamilies.GetTypefaces().First();
+                var typeface = fontFamily.GetTypefaces().First();
                 var faceName = typeface.FaceNames.First();
                 faceNames.Add(faceName.Value);
             }
@@ -84,13 +84,12 @@ namespace FontReader.Loading
         /// Returns the first typeface, in any family, whose first face name matches exactly.
         /// Otherwise it falls back to the first typeface of the first family.
         /// </summary>
-        internal void GetGlyphTypeface(string location, string typeFace, out GlyphTypeface glyphTypeface)
+        internal void GetGlyphTypeface(string location, string typeFaceName, out GlyphTypeface glyphTypeface)
         {
             LoadFonts(location);
 
             glyphTypeface = null;
             ICollection<Typeface> typeFaceCollection;
-            Typeface typeFaceCuttet;
             foreach (var family in _families)
             {
                 System.Diagnostics.Trace.WriteLine($"{family.BaseUri} {family.Baseline} {family.FamilyNames}");
@@ -98,11 +97,10 @@ namespace FontReader.Loading
 
                 foreach (var typeface in typeFaceCollection)
                 {
-                    typeFaceCuttet = typeface;
-                    var facesName = typeFaceCuttet.FaceNames.First();
-                    if (facesName.Value == typeFace)
+                    var facesName = typeface.FaceNames.First();
+                    if (facesName.Value == typeFaceName)
                     {
-                        glyphTypeface = typeFaceCuttet.TryGetGlyphTypeface(out GlyphTypeface glyphTypeFace) ? glyphTypeFace : null;
+                        glyphTypeface = typeface.TryGetGlyphTypeface(out GlyphTypeface glyphTypeFace) ? glyphTypeFace : null;
                         return;
                     }
 
@@ -111,8 +109,8 @@ namespace FontReader.Loading
 
             if (_families.Any())
             {
-                typeFaceCuttet = _families.First().GetTypefaces().First();
-                glyphTypeface = typeFaceCuttet.TryGetGlyphTypeface(out GlyphTypeface glyphTypeFace) ? glyphTypeFace : null;
+                var firstTypeface = _families.First().GetTypefaces().First();
+                glyphTypeface = firstTypeface.TryGetGlyphTypeface(out GlyphTypeface glyphTypeFace) ? glyphTypeFace : null;
             }
         }
 

@@ -116,15 +116,15 @@ namespace FontReader.Main
         private IDictionary<ushort, IEnumerable<PointCollection>> GetAllGlyphPointCollectionEnumeration(double renderingEmSize,
             double hintingEmSize)
         {
-            var _glyphCollection = new Dictionary<ushort, IEnumerable<PointCollection>>();
-            var characterMap = CharacterMap.Values;
-            foreach (var glyphIndex in characterMap)
+            var glyphCollection = new Dictionary<ushort, IEnumerable<PointCollection>>();
+            var glyphIndices = CharacterMap.Values;
+            foreach (var glyphIndex in glyphIndices)
             {
-                if (!_glyphCollection.ContainsKey(glyphIndex))
-                    _glyphCollection.Add(glyphIndex,_glyphParser.GetGlyphPathGeometryPoints(_glyphTypeface, glyphIndex, renderingEmSize, hintingEmSize));
+                if (!glyphCollection.ContainsKey(glyphIndex))
+                    glyphCollection.Add(glyphIndex,_glyphParser.GetGlyphPathGeometryPoints(_glyphTypeface, glyphIndex, renderingEmSize, hintingEmSize));
             }
 
-            return _glyphCollection;
+            return glyphCollection;
         }
 
         /// <summary>
@@ -135,20 +135,20 @@ namespace FontReader.Main
         private IDictionary<ushort, IEnumerable<PointCollection>> GetAllGlyphPointCollectionEnumeration(double renderingEmSize,
             double hintingEmSize,int start,int end)
         {
-            var _glyphCollection = new Dictionary<ushort, IEnumerable<PointCollection>>();
-            var characterMap = CharacterMap.Values;
+            var glyphCollection = new Dictionary<ushort, IEnumerable<PointCollection>>();
+            var glyphIndices = CharacterMap.Values;
             int counter = 0;
-            foreach (var glyphIndex in characterMap)
+            foreach (var glyphIndex in glyphIndices)
             {
-                if (!_glyphCollection.ContainsKey(glyphIndex) && start <= counter && end >= counter)
-                    _glyphCollection.Add(glyphIndex, _glyphParser.GetGlyphPathGeometryPoints(_glyphTypeface, glyphIndex, renderingEmSize, hintingEmSize));
+                if (!glyphCollection.ContainsKey(glyphIndex) && start <= counter && end >= counter)
+                    glyphCollection.Add(glyphIndex, _glyphParser.GetGlyphPathGeometryPoints(_glyphTypeface, glyphIndex, renderingEmSize, hintingEmSize));
 
 
 
                 counter++;
             }
 
-            return _glyphCollection;
+            return glyphCollection;
         }
 
         /// <summary>

@@ -80,8 +80,7 @@ namespace FontReader.Parsing
             }
             else
             {
-                bool f_angleDiffRule = (angleDiff < Math.PI);
-                angleCondition = (isLargeArc == f_angleDiffRule);
+                angleCondition = isLargeArc == (angleDiff < Math.PI);
             }
 
             // Adds a full turn to one angle so that the sweep runs the required way round the

@@ -28,7 +28,6 @@ namespace FontReader.Parsing
             PathSegmentCollection segments = tempPathFigure.Segments;
 
             int segmentCount = segments.Count;
-            int endIndex = segmentCount - 1;
 
             for (int seg = 0; seg < segmentCount; seg++)
             {
