@@ -31,25 +31,25 @@ namespace ContourLibrary.Plugin {
                 DoubleVertice v0 = vertices[0];
                 var zigzagified = new List<DoubleVertice>();
 
-                List<DoubleVertice> listV, endPoints;
+                List<DoubleVertice> firstTwo, lastTwo;
 
                 List<DoubleVertice>
                     first = GetZigzagified(v0, vertices[1], pitch, zigzagWidth,
-                        out listV, out endPoints),
-                    prevZigzagifiedLastPts = endPoints,
-                    prevEndPoints2 = listV;
+                        out firstTwo, out lastTwo),
+                    prevZigzagifiedLastPts = lastTwo,
+                    firstEdgeStartPoints = firstTwo;
                 DoubleVertice prevEnd = vertices[1];
                 zigzagified.AddRange(first);
 
-                List<DoubleVertice> endVs = new List<DoubleVertice>();
+                List<DoubleVertice> edgePoints = new List<DoubleVertice>();
                 for(int i = 2; i < count; i++) {
                     DoubleVertice vertex = vertices[i];
-                    endVs = GetZigzagified(prevEnd, vertex, pitch, zigzagWidth, out var startPts, out var s1);
+                    edgePoints = GetZigzagified(prevEnd, vertex, pitch, zigzagWidth, out var startPts, out var lastPts);
                     // The turn has to be added before this edge's points so the stitch order
                     // follows the outline.
                     AddTurn(prevZigzagifiedLastPts, startPts, zigzagified, zigzagWidth, t);
 
-                    if (endVs.Count== 1)
+                    if (edgePoints.Count== 1)
                     {
                         // A degenerate edge has no points of its own: the turn runs from the
                         // previous edge's last points into the vertex, where the next turn starts.
@@ -57,24 +57,24 @@ namespace ContourLibrary.Plugin {
                         {
                             prevZigzagifiedLastPts[0],
                             prevZigzagifiedLastPts[1],
-                            endVs[0]
+                            edgePoints[0]
                         }, zigzagWidth, t));
-                        s1 = endVs;
+                        lastPts = edgePoints;
                     }
                     else
-                        zigzagified.AddRange(endVs);
-                    prevZigzagifiedLastPts = s1;
+                        zigzagified.AddRange(edgePoints);
+                    prevZigzagifiedLastPts = lastPts;
                     
                     prevEnd = vertex;
                 }
 
-                endVs = GetZigzagified(prevEnd, v0, pitch, zigzagWidth, out var endPts, out var endLastPts);
+                edgePoints = GetZigzagified(prevEnd, v0, pitch, zigzagWidth, out var endPts, out var endLastPts);
                 AddTurn(prevZigzagifiedLastPts, endPts, zigzagified, zigzagWidth, t);
                 prevZigzagifiedLastPts = endLastPts;
-                zigzagified.AddRange(endVs);
+                zigzagified.AddRange(edgePoints);
                 // Closes the loop by turning from the last edge's end into the first edge's start
                 // points.
-                AddTurn(prevZigzagifiedLastPts, prevEndPoints2, zigzagified, zigzagWidth, t);
+                AddTurn(prevZigzagifiedLastPts, firstEdgeStartPoints, zigzagified, zigzagWidth, t);
                 result.Add(zigzagified);
             }
             return result;
@@ -99,21 +99,19 @@ namespace ContourLibrary.Plugin {
 
         private List<DoubleVertice> AddZigZag(List<DoubleVertice> vertices) {
             List<DoubleVertice> zigzagified = new List<DoubleVertice>();
-            const int step = 5;
-            double rl3d2D = Math.Sqrt(0.75);
+            double halfSqrtThree = Math.Sqrt(0.75);
             for(int i = 0; i < vertices.Count; i++) {
                 double x0 = vertices[i].X,
                     y0 = vertices[i].Y;
                 if(i == 0) {
                     zigzagified.Add(new DoubleVertice {X = x0, Y = y0});
-                    continue //first iteration just adds start
-                    ;
+                    continue; // first iteration just adds start
                 }
 
                 double lx = vertices[i - 1].X, ly = vertices[i - 1].Y;
                 double mdx = (lx + x0) / 2, mdy = (ly + y0) / 2;
-                mdx += rl3d2D * (y0 - ly);
-                mdy -= rl3d2D * (x0 - lx);
+                mdx += halfSqrtThree * (y0 - ly);
+                mdy -= halfSqrtThree * (x0 - lx);
                 zigzagified.Add(new DoubleVertice {X = mdx, Y = mdy});
                 zigzagified.Add(new DoubleVertice {X = x0, Y = y0});
             }
@@ -124,7 +122,7 @@ namespace ContourLibrary.Plugin {
         /// Rescales (dX, dY) to length distance, keeping its direction. Start and end must differ,
         /// otherwise l is zero.
         /// </summary>
-        private DoubleVertice Get_qrtnDeltaVector(double x1, double y1, double x2, double y2, double distance) {
+        private DoubleVertice GetDeltaVectorOfLength(double x1, double y1, double x2, double y2, double distance) {
             double dY = (y2 - y1);
             double dX = (x2 - x1);
             double l = Math.Sqrt(dX * dX + dY * dY);
@@ -132,16 +130,16 @@ namespace ContourLibrary.Plugin {
             return new DoubleVertice {X = dX * q, Y = dY * q};
         }
 
-        private DoubleVertice Get_distancedPointByDeltaVector(DoubleVertice initialPoint, DoubleVertice deltaForDistance)
+        private DoubleVertice GetDistancedPointByDeltaVector(DoubleVertice initialPoint, DoubleVertice deltaForDistance)
         {
             return new DoubleVertice() { X = initialPoint.X + deltaForDistance.X, Y = initialPoint.Y + deltaForDistance.Y };
         }
 
-        internal DoubleVertice GetDistancedPerpendicularPoint(DoubleVertice startPoint, DoubleVertice endPoint, double distance)
+        internal DoubleVertice GetDistancedPoint(DoubleVertice startPoint, DoubleVertice endPoint, double distance)
         {
-            DoubleVertice deltaVectorForDistance = Get_qrtnDeltaVector(startPoint.X, startPoint.Y, endPoint.X, endPoint.Y, distance);
+            DoubleVertice deltaVectorForDistance = GetDeltaVectorOfLength(startPoint.X, startPoint.Y, endPoint.X, endPoint.Y, distance);
             
-            return Get_distancedPointByDeltaVector(startPoint, deltaVectorForDistance);
+            return GetDistancedPointByDeltaVector(startPoint, deltaVectorForDistance);
         }
 
         private double GetDistance(DoubleVertice point1, DoubleVertice point2) {
@@ -171,12 +169,12 @@ namespace ContourLibrary.Plugin {
             // lines are handled separately so the normal never needs a division.
             if (deltaX != 0 && deltaY != 0)
             {
-                double l3d2 = Math.Sqrt(0.75);
-                double a = l3d2 * (y1 - y0);
-                double b = -l3d2 * (x1 - x0);
-                double _l = Math.Sqrt(a * a + b * b);
-                double nx = Math.Abs(a / _l);
-                double ny = Math.Abs(b / _l);
+                double halfSqrtThree = Math.Sqrt(0.75);
+                double a = halfSqrtThree * (y1 - y0);
+                double b = -halfSqrtThree * (x1 - x0);
+                double length = Math.Sqrt(a * a + b * b);
+                double nx = Math.Abs(a / length);
+                double ny = Math.Abs(b / length);
                 dx = Math.Abs(nx * distance);
                 dy = Math.Abs(ny * distance);
 
@@ -244,14 +242,14 @@ namespace ContourLibrary.Plugin {
             return new DoubleVertice {X = mx + ret_dx, Y = my + ret_dy};
         }
 
-        private double Get_k_Coefficient(double x, double y, double lx, double ly) {
+        private double GetKCoefficient(double x, double y, double lx, double ly) {
             return (y - ly) / (x - lx);
         }
 
         private double GetPerpendicularCoefficient(double k) {
             return -(1 / k);
         }
-        private double Get_perpK_Coefficient(double x, double y, double lx, double ly) {
+        private double GetPerpendicularKCoefficient(double x, double y, double lx, double ly) {
             return -1 / ((y - ly) / (x - lx));
         }
         private DoubleVertice GetNormalVector(DoubleVertice vertex) {
@@ -322,7 +320,7 @@ namespace ContourLibrary.Plugin {
                 lastTwo = new List<DoubleVertice>();
                 return new List<DoubleVertice> {start};
             }
-            double distance = (double) zigzagwidth / 2;
+            double distance = zigzagwidth / 2;
             var all = GetPointsOnLine(start, end, step);
             // Only the coincident-point case returns fewer than three lists. The edge is then
             // emitted as a plain segment with no turn anchors.
@@ -332,7 +330,7 @@ namespace ContourLibrary.Plugin {
                 lastTwo = new List<DoubleVertice>();
                 Trace.WriteLine(all.Count);
                 return new List<DoubleVertice> {start, end};
-            };
+            }
             firstTwo = all[0];
             var zigzagified = all[1];
             lastTwo = all[2];
@@ -346,14 +344,14 @@ namespace ContourLibrary.Plugin {
             // halves puts the left stitch a quarter pitch ahead and the right stitch three
             // quarters ahead, each half the width off the line.
             point1 = GetMediPoint(point0, zigzagified[1]);
-            var doubleVertice4 = GetMediPerpendicularPoint(point0, point1, distance, false);
-            var vector1 = GetDeltaVector(point0, doubleVertice4);
-            var doubleVertice5 = GetMediPerpendicularPoint(point1, zigzagified[1], distance, true);
-            var vector2 = GetDeltaVector(point0, doubleVertice5);
+            var leftStitch = GetMediPerpendicularPoint(point0, point1, distance, false);
+            var leftOffset = GetDeltaVector(point0, leftStitch);
+            var rightStitch = GetMediPerpendicularPoint(point1, zigzagified[1], distance, true);
+            var rightOffset = GetDeltaVector(point0, rightStitch);
 
             // The edge is straight, so both offsets computed from the first pitch are reused for
             // every middle point. Each point emits left then right.
-            result.AddRange(AddPairedNPoint(zigzagified, vector1, vector2, count));
+            result.AddRange(AddPairedNPoint(zigzagified, leftOffset, rightOffset, count));
             return result;
         }
 
@@ -367,21 +365,21 @@ namespace ContourLibrary.Plugin {
             List<DoubleVertice> doubleVerts = new List<DoubleVertice>(); //return result set
             if(startPoint.Equals(endPoint)) return doubleVerts;
             DoubleVertice mediumPoint = GetMediPoint(startPoint, endPoint);
-            var doubleVertice4 = GetMediPerpendicularPoint(startPoint, mediumPoint, distance, false);
-            var vector1 = GetDeltaVector(startPoint, doubleVertice4);
+            var leftStitch = GetMediPerpendicularPoint(startPoint, mediumPoint, distance, false);
+            var leftOffset = GetDeltaVector(startPoint, leftStitch);
 
             doubleVerts.Add(new DoubleVertice
             {
-                X = startPoint.X+vector1.X,
-                Y = startPoint.Y+vector1.Y
+                X = startPoint.X+leftOffset.X,
+                Y = startPoint.Y+leftOffset.Y
             });
-            DoubleVertice doubleVertice5 = GetMediPerpendicularPoint(mediumPoint, endPoint, distance, true);
-            var vector2 = GetDeltaVector(startPoint, doubleVertice5);
+            DoubleVertice rightStitch = GetMediPerpendicularPoint(mediumPoint, endPoint, distance, true);
+            var rightOffset = GetDeltaVector(startPoint, rightStitch);
 
             doubleVerts.Add(new DoubleVertice
             {
-                X = startPoint.X + vector2.X,
-                Y = startPoint.Y + vector2.Y
+                X = startPoint.X + rightOffset.X,
+                Y = startPoint.Y + rightOffset.Y
             });
 
 
@@ -400,19 +398,19 @@ namespace ContourLibrary.Plugin {
 
             // محاسبه تعدادی از نقاط ابتدایی تا انتهایی خط
             List<DoubleVertice>
-                zigzagifiedLast = new List<DoubleVertice>(),
+                zigzagifiedStart = new List<DoubleVertice>(),
                 zigzagifiedEnd = new List<DoubleVertice>(),
-                ZigzagifiedMid = new List<DoubleVertice>();
+                zigzagifiedMid = new List<DoubleVertice>();
 
             double dy, dx;
             GetDxDy(start, end, out dx, out dy);
             double startY = start.Y, endY = end.Y;
             double
-                startX = (double) start.X,
-                endX = (double) end.X,
+                startX = start.X,
+                endX = end.X,
                 deltaX, deltaY;
 
-            bool el = false;
+            bool isShortLine = false;
             double signedDx = 0, signedDy = 0;
             double len = (int) Math.Sqrt(dx * dx + dy * dy);
             // Number of whole pitches that fit on the edge, with the length already truncated to
@@ -423,11 +421,11 @@ namespace ContourLibrary.Plugin {
             // parts of about 4.29 each are used.
             if(ShortLineIterceptsCount - 1 > count) {
                 count = ShortLineIterceptsCount;
-                el = true;
-                deltaX = dx / 7;
-                deltaY = dy / 7;
+                isShortLine = true;
+                deltaX = dx / ShortLineIterceptsCount;
+                deltaY = dy / ShortLineIterceptsCount;
             } else {
-                var vector = Get_qrtnDeltaVector(startX, startY, endX, endY, step);
+                var vector = GetDeltaVectorOfLength(startX, startY, endX, endY, step);
                 deltaX = Math.Abs(vector.X);
                 deltaY = Math.Abs(vector.Y);
             }
@@ -466,7 +464,7 @@ namespace ContourLibrary.Plugin {
                 if (deltaY == 0) 
                 {
                     signedDy = 0;
-                    if (el) step = deltaX;
+                    if (isShortLine) step = deltaX;
                     if (endX > startX)
                         signedDx = step;
                     else
@@ -475,82 +473,82 @@ namespace ContourLibrary.Plugin {
                 else if (deltaX == 0) 
                 {
                     signedDx = 0;
-                    if (el) step = deltaY;
+                    if (isShortLine) step = deltaY;
                     if (endY > startY)
                         signedDy = step;
                     else
                         signedDy = -step;
                 }
             }
-            double ssdx = signedDx, ssdy = signedDy;
+            double stepX = signedDx, stepY = signedDy;
             signedDx = 0;
             signedDy = 0;
-            double _x = startX, _y = startY;
+            double x = startX, y = startY;
             int i;
             // Steps along the dominant axis and derives the other coordinate by ratio. This keeps
             // the divisor away from zero on steep or flat edges.
             if(deltaX >= deltaY && deltaX != 0) {
-                double ratio = ssdy / ssdx;
-                // ZigzagifiedLast
-                for(i = 0; i < 2 && ssdx != 0; i++) {
-                    signedDx += ssdx;
+                double ratio = stepY / stepX;
+                // zigzagified start
+                for(i = 0; i < 2 && stepX != 0; i++) {
+                    signedDx += stepX;
                     signedDy = signedDx * ratio;
-                    _x = startX + signedDx;
-                    _y = startY + signedDy;
-                    zigzagifiedLast.Add(new DoubleVertice{X = _x, Y = _y});
+                    x = startX + signedDx;
+                    y = startY + signedDy;
+                    zigzagifiedStart.Add(new DoubleVertice{X = x, Y = y});
                 }
                 //zigzagified  mid
-                for(i = 4; i < count && ssdx != 0; i++) {
-                    _x = startX + signedDx;
-                    _y = startY + signedDy;
-                    ZigzagifiedMid.Add(new DoubleVertice {X = _x, Y = _y});
-                    signedDx += ssdx;
+                for(i = 4; i < count && stepX != 0; i++) {
+                    x = startX + signedDx;
+                    y = startY + signedDy;
+                    zigzagifiedMid.Add(new DoubleVertice {X = x, Y = y});
+                    signedDx += stepX;
                     signedDy = signedDx * ratio;
                 }
 
                 // zigzagified end
-                for(i = 0; i < 2 && ssdx != 0; i++) {
-                    _x = startX + signedDx;
-                    _y = startY + signedDy;
-                    zigzagifiedEnd.Add(new DoubleVertice {X = _x, Y = _y});
-                    signedDx += ssdx;
+                for(i = 0; i < 2 && stepX != 0; i++) {
+                    x = startX + signedDx;
+                    y = startY + signedDy;
+                    zigzagifiedEnd.Add(new DoubleVertice {X = x, Y = y});
+                    signedDx += stepX;
                     signedDy = signedDx * ratio;
                 }
             } 
             else if(deltaY != 0) 
             {
-                double ratio = ssdx / ssdy;
+                double ratio = stepX / stepY;
                 // zigzagified start
-                for(i = 0; i < 2 && ssdy != 0; i++) 
+                for(i = 0; i < 2 && stepY != 0; i++) 
                 {
-                    signedDy += ssdy;
+                    signedDy += stepY;
                     signedDx = signedDy * ratio;
-                    _y = startY + signedDy;
-                    _x = startX + signedDx;
-                    zigzagifiedLast.Add(new DoubleVertice {X = _x, Y = _y});
+                    y = startY + signedDy;
+                    x = startX + signedDx;
+                    zigzagifiedStart.Add(new DoubleVertice {X = x, Y = y});
                 }
-                for(i = 4; i < count && ssdy != 0; i++) {
-                    _y = startY + signedDy;
-                    _x = startX + signedDx;
-                    ZigzagifiedMid.Add(new DoubleVertice {X = _x, Y = _y});
-                    signedDy += ssdy;
+                for(i = 4; i < count && stepY != 0; i++) {
+                    y = startY + signedDy;
+                    x = startX + signedDx;
+                    zigzagifiedMid.Add(new DoubleVertice {X = x, Y = y});
+                    signedDy += stepY;
                     signedDx = signedDy * ratio;
                 }
 
                 // zigzagified end
-                for(i = 0; i < 2 && ssdy != 0; i++) {
-                    _y = startY + signedDy;
-                    _x = startX + signedDx;
-                    zigzagifiedEnd.Add(new DoubleVertice {X = _x, Y = _y});
-                    signedDy += ssdy;
+                for(i = 0; i < 2 && stepY != 0; i++) {
+                    y = startY + signedDy;
+                    x = startX + signedDx;
+                    zigzagifiedEnd.Add(new DoubleVertice {X = x, Y = y});
+                    signedDy += stepY;
                     signedDx = signedDy * ratio;
                 }
             }
 
-            zigzagified.Add(zigzagifiedLast);
-            zigzagified.Add(ZigzagifiedMid);
+            zigzagified.Add(zigzagifiedStart);
+            zigzagified.Add(zigzagifiedMid);
             zigzagified.Add(zigzagifiedEnd);
-            if(ZigzagifiedMid.Count == 0)
+            if(zigzagifiedMid.Count == 0)
             {
                 Trace.WriteLine(string.Format("{0} {1}",start,end));
             }
@@ -562,9 +560,9 @@ namespace ContourLibrary.Plugin {
         /// coordinates.
         /// </summary>
         private void GetDxDy(DoubleVertice start, DoubleVertice end, out double dX, out double dY) {
-            double startY = (double) start.Y, endY = (double) end.Y,
-                startX = (double) start.X,
-                endX = (double) end.X;
+            double startY = start.Y, endY = end.Y,
+                startX = start.X,
+                endX = end.X;
             dY = Math.Abs(endY - startY);
             dX = Math.Abs(endX - startX);
         }
@@ -608,8 +606,8 @@ namespace ContourLibrary.Plugin {
                 double thisX = v1.X, thisY = v1.Y;
                 double dX = thisX - lastX;
                 double dY = thisY - lastY;
-                double minDistance = Math.Sqrt(dY * dY + dX * dX);
-                if(minDistance >= minLength && (i < vertices.Count - 1 || GetDistance(v1, vertices[0]) >= minLength))
+                double distance = Math.Sqrt(dY * dY + dX * dX);
+                if(distance >= minLength && (i < vertices.Count - 1 || GetDistance(v1, vertices[0]) >= minLength))
                 {
                     smallIntercepted.Add(v1);
                 }
@@ -642,7 +640,7 @@ namespace ContourLibrary.Plugin {
         }
 
         const double _t = 0.125;
-        private List<DoubleVertice> casteljauPoints;
+        private List<DoubleVertice> _casteljauPoints;
         
         /// <summary>
         /// Each consecutive pair of curve samples adds two offset points, so 9 samples produce 16
@@ -705,14 +703,14 @@ namespace ContourLibrary.Plugin {
         /// Samples the Bezier curve defined by the control points in list at u = 0, step, 2*step,
         /// ... up to 1. With step 0.125, which is exact in binary, u reaches 1.0 exactly and 9
         /// points come back, both ends included. The control points are parked in the
-        /// casteljauPoints field for the recursive evaluator, so this method must not be re-entered
+        /// _casteljauPoints field for the recursive evaluator, so this method must not be re-entered
         /// while it is running.
         /// </summary>
         private List<DoubleVertice> drawCasteljau(List<DoubleVertice> list, double step)
         {
-            casteljauPoints = list;
+            _casteljauPoints = list;
             List<DoubleVertice> retPts = new List<DoubleVertice>();
-            for (var u = (double)0; u <= 1.0; u += step)
+            for (double u = 0; u <= 1.0; u += step)
             {
                 DoubleVertice v = this.getCasteljauDoubleVertice(list.Count - 1, 0, u);
                 retPts.Add(v);
@@ -720,7 +718,7 @@ namespace ContourLibrary.Plugin {
             }
             // This empties the caller's list as well as the field. GetZigzagifiedTurn passes a
             // fresh ToList copy, so the vertices it was given stay intact.
-            casteljauPoints.Clear();
+            _casteljauPoints.Clear();
             return retPts;
         }
         /// <summary>
@@ -730,17 +728,14 @@ namespace ContourLibrary.Plugin {
         /// </summary>
         private DoubleVertice getCasteljauDoubleVertice(int r, int i, double t)
         {
-            if (r == 0) return casteljauPoints[i];
+            if (r == 0) return _casteljauPoints[i];
             DoubleVertice v1 = this.getCasteljauDoubleVertice(r - 1, i, t);
             DoubleVertice v2 = this.getCasteljauDoubleVertice(r - 1, i + 1, t);
-            DoubleVertice res = new DoubleVertice
+            return new DoubleVertice
             {
                 X = (1 - t) * v1.X + t * v2.X,
                 Y = (1 - t) * v1.Y + t * v2.Y
             };
-
-            return res;
-
         }
     }
 }
