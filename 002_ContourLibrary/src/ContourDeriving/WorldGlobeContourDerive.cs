@@ -72,8 +72,8 @@ namespace ContourLibrary.ContourDeriving
             {
                 while (!sr.EndOfStream)
                 {
-                    var values = sr.ReadLine();                    
-                    var idName = GetIdNameValues(values);
+                    var row = sr.ReadLine();                    
+                    var idName = GetIdNameValues(row);
                     // A row with no tab leaves idName[1] null, so it never matches.
                     if (countryName == idName[1])
                     {
@@ -101,16 +101,16 @@ namespace ContourLibrary.ContourDeriving
                 var c = row[i];
                 if (c == '"' && !readQuoted && inQuotes)
                     readQuoted = true;
-                else if (c == '"' && inQuotes != false && readQuoted)
+                else if (c == '"' && inQuotes && readQuoted)
                 {
                     sb.Append(c);
                     readQuoted = false;
                 }
-                else if (c == '"' && inQuotes == false)
+                else if (c == '"' && !inQuotes)
                     inQuotes = true;
                 else
                 {
-                    if (c == '"' && inQuotes != false)
+                    if (c == '"' && inQuotes)
                         inQuotes = false;
                     else if (c == Delimiter)
                     {

@@ -19,7 +19,7 @@ namespace ContourLibrary.CoordsStreaming
 
         public Coords2Stream()
         {
-            contourZigzags = (IGetZigzagVerticesByCountryName) new T();
+            contourZigzags = new T();
         }
 
         /// <summary>

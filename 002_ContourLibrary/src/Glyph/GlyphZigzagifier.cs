@@ -51,9 +51,7 @@ namespace ContourLibrary.Glyph
             if (null == glyphPoints)
                 return null;
 
-            var contourPolygons = _zigZagger.Apply(glyphPoints, step, width);
-
-            return contourPolygons;
+            return _zigZagger.Apply(glyphPoints, step, width);
         }
 
         /// <summary>
